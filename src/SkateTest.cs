@@ -135,7 +135,7 @@ public class SkateTest : MonoBehaviour
                 rigid.AddRelativeTorque(torque);
             }
 
-            if (DragMaf.drag.x < 100)
+            if (DragMaf.drag.x < 0)
             {
                 if (OnPopShove != null) { 
 					OnPopShove();

@@ -107,7 +107,7 @@ public class XPRewardVid : MonoBehaviour {
 	
 	/// <summary>
 	/// On the AdColony path the reward is paid 1 s after the show call, whatever happens in the
-	/// video. Nothing here clears doingReward, so DoReward does nothing after that.
+	/// video. doingReward guards that wait against a second press and is cleared once it is paid.
 	/// </summary>
 	IEnumerator iDoReward()
 	{
@@ -115,6 +115,7 @@ public class XPRewardVid : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		canShowRewardPanel = false;
 		RewardCompleteSuccess();
+		doingReward = false;
 	}
     
     void RewardCompleteSuccess()
