@@ -170,8 +170,6 @@ public class XPBannerAds : MonoBehaviour
 			{
 				int numOfTimes = PlayerPrefs.GetInt("NumOfTimesFullscreenCalled");
 				Debug.Log ("CHECKING Fullscreen - Times before diplay "+numberOfTimesBeforeFullScreen+" : current num "+numOfTimes);
-				// Nothing on this path resets NumOfTimesFullscreenCalled. Once it reaches the
-				// threshold, every later call tries an interstitial.
 				if (numOfTimes < numberOfTimesBeforeFullScreen)
 				{
 					Debug.Log ("Not reached number of times to play fullscreen... exiting");
@@ -185,6 +183,7 @@ public class XPBannerAds : MonoBehaviour
 				if (AdMobAndroid.isInterstitialReady())
 				{
 					AdMobAndroid.displayInterstitial();
+					ResetNumberOfTimesOpenedFullScreen();
 				}
 			}
 		}
@@ -201,7 +200,6 @@ public class XPBannerAds : MonoBehaviour
 			AdMobAndroid.displayInterstitial();
 			Debug.Log("found inter");
 			interCalled = true;
-			// This is the only place the fullscreen counter is reset.
 			ResetNumberOfTimesOpenedFullScreen();
 			// Holds interCalled for 30 s so RunInter does not stack a second interstitial.
 			yield return new WaitForSeconds(30);

@@ -37,9 +37,8 @@ public class XPNewGamesLoadLink : MonoBehaviour {
 		WWW www = new WWW (url);
 		yield return www;
 		print ("ERRRRRRRRRRRRR"+www.error);
-		if(www.error == null || www.error == string.Empty)
+		if((www.error == null || www.error == string.Empty) && int.TryParse(www.text, out numberOfAdsAvailable))
 		{	
-			numberOfAdsAvailable = System.Convert.ToInt32(www.text);
 			www = null;
 			int filenameToLoad = Random.Range(1,numberOfAdsAvailable+1);
 			urlToLoad = urlTwo+filenameToLoad;
@@ -49,6 +48,9 @@ public class XPNewGamesLoadLink : MonoBehaviour {
 				www = new WWW (urlToLoad+"_android.txt");
 			
 			yield return www;
+			
+			if(www.error != null && www.error != string.Empty)
+				yield break;
 			
 			_link = www.text;
 			

@@ -23,6 +23,8 @@ public class XPRewardVid : MonoBehaviour {
 	
 	private string zoneID = "YOUR_ADCOLONY_ANDROID_ZONE_ID";
 	private bool doingReward = false;
+	private bool videoFinished = false;
+	private bool videoShown = false;
     
     private string error = null;
 	
@@ -106,16 +108,28 @@ public class XPRewardVid : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// On the AdColony path the reward is paid 1 s after the show call, whatever happens in the
-	/// video. doingReward guards that wait against a second press and is cleared once it is paid.
+	/// On the AdColony path the reward is paid 1 s after the show call, once the video has finished
+	/// and only if it was shown. doingReward guards that wait against a second press and is cleared
+	/// at its end.
 	/// </summary>
 	IEnumerator iDoReward()
 	{
 		doingReward = true;
 		yield return new WaitForSeconds(1);
-		canShowRewardPanel = false;
-		RewardCompleteSuccess();
+		while (!videoFinished)
+			yield return null;
+		if (videoShown)
+		{
+			canShowRewardPanel = false;
+			RewardCompleteSuccess();
+		}
 		doingReward = false;
+	}
+	
+	void OnVideoFinished(bool ad_was_shown)
+	{
+		videoShown = ad_was_shown;
+		videoFinished = true;
 	}
     
     void RewardCompleteSuccess()
@@ -152,6 +166,8 @@ public class XPRewardVid : MonoBehaviour {
 		}
 		else if (AdColony.IsVideoAvailable(zoneID))
 		{
+			videoFinished = false;
+			AdColony.OnVideoFinished = OnVideoFinished;
         	AdColony.ShowVideoAd(zoneID);
 			if (!doingReward)
 			{

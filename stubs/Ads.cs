@@ -55,6 +55,7 @@ namespace Prime31
 public static class AdColony
 {
     public static bool available = true;
+    public static bool shown = true;
     public static Action<bool> OnVideoFinished;
 
     public static bool IsVideoAvailable(string zoneId)
@@ -64,9 +65,9 @@ public static class AdColony
 
     public static void ShowVideoAd(string zoneId)
     {
-        Console.WriteLine("AdColony video shown");
+        Console.WriteLine(shown ? "AdColony video shown" : "AdColony video failed");
         if (OnVideoFinished != null)
-            OnVideoFinished(true);
+            OnVideoFinished(shown);
     }
 }
 

@@ -172,7 +172,7 @@ public class MenuTests : Session
     }
 
     [Fact]
-    public void AnAdColonyRewardPaysAfterASecondAndCanBeEarnedAgain()
+    public void AnAdColonyRewardPaysForAShownVideoAndCanBeEarnedAgain()
     {
         Play("ads unity off", "wait 0.1", "call Reward DoReward", "wait 1.1");
         Assert.Equal(50, ConfigurationDirector.Player.Money);
@@ -182,6 +182,10 @@ public class MenuTests : Session
         reward.SetActive(true);
         Play("wait 0.1");
         Assert.NotNull(Find("RewardReady"));
+        Play("call Reward DoReward", "wait 1.1");
+        Assert.Equal(100, ConfigurationDirector.Player.Money);
+
+        AdColony.shown = false;
         Play("call Reward DoReward", "wait 1.1");
         Assert.Equal(100, ConfigurationDirector.Player.Money);
     }

@@ -31,7 +31,7 @@ public abstract class Session
         Input.keys.Clear();
         Application.hasQuit = false;
         Application.platform = RuntimePlatform.LinuxPlayer;
-        AdColony.available = AdMobAndroid.available = Advertisement.available = true;
+        AdColony.available = AdColony.shown = AdMobAndroid.available = Advertisement.available = true;
         Advertisement.result = ShowResult.Finished;
         XPSettings.isBoughtVersion = false;
         XPBannerAds.Instance = null;
