@@ -1,5 +1,5 @@
 // Stand-ins for the ad services: Prime31's AdMobAndroid, AdColony with ADCAdManager, and Unity Ads.
-// They print what they would show; the host switches say whether an ad is available. They pay nothing.
+// They print what they would show; the host switches say whether an ad is available and how a video ends. They pay nothing.
 using System;
 
 namespace Prime31
