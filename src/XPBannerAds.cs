@@ -215,16 +215,12 @@ public class XPBannerAds : MonoBehaviour
 	
 	void ResetNumberOfTimesOpenedFullScreen()
 	{
-		int numOfTimes = PlayerPrefs.GetInt("NumOfTimesFullscreenCalled");
-		numOfTimes = 0;
 		// No PlayerPrefs.Save here. The value persists only on a later Save or a normal quit.
-		PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", numOfTimes);
+		PlayerPrefs.SetInt("NumOfTimesFullscreenCalled", 0);
 	}
 	
 	void ResetNumberOfTimesOpenedVideo()
 	{
-		int numOfTimesVid = PlayerPrefs.GetInt("NumOfTimesVideoCalled");
-		numOfTimesVid = 0;
-		PlayerPrefs.SetInt("NumOfTimesVideoCalled", numOfTimesVid);
+		PlayerPrefs.SetInt("NumOfTimesVideoCalled", 0);
 	}
 }

@@ -21,13 +21,12 @@ public class XPTimeNagging : MonoBehaviour
 
 		public static int GetTimeSinceLastAction (string prefToCheck)
 		{
-				currentDate = System.DateTime.Now;
+				currentDate = DateTime.Now;
 				// Returns -1 when no time has been stored for this key.
 				if (!PlayerPrefs.HasKey (prefToCheck)) {
 						return -1;
 				}
-				long temp = Convert.ToInt64 (PlayerPrefs.GetString (prefToCheck));
-				DateTime old = DateTime.FromBinary (temp);
+				DateTime old = DateTime.FromBinary (Convert.ToInt64 (PlayerPrefs.GetString (prefToCheck)));
 				TimeSpan difference = currentDate.Subtract (old);
 				// Minutes is only the 0–59 part, not the total.
 				print ("Difference: " + difference.Minutes);
