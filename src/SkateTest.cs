@@ -19,7 +19,7 @@ public class SkateTest : MonoBehaviour
     /// <summary>
     /// Reused for swipe jumps; its y is overwritten before each one.
     /// </summary>
-    private Vector3 jumpForce2 = new Vector3(0, 6, 0);
+    private Vector3 swipeJumpForce = new Vector3(0, 6, 0);
 
     public float holdingBreakForce = 45f;
     public float holdingBreakTorque = 45f;
@@ -176,11 +176,11 @@ public class SkateTest : MonoBehaviour
             if (rigid.velocity.sqrMagnitude < 10)
             {
                 if (DragTail.dragDirection == "Left") {   
-                    rigid.AddRelativeTorque(Vector3.up * 50 * -1);
+                    rigid.AddRelativeTorque(Vector3.up * -50);
                 }
                 if (DragTail.dragDirection == "Right")
                 {
-                    rigid.AddRelativeTorque(Vector3.up * 50 * 1);
+                    rigid.AddRelativeTorque(Vector3.up * 50);
                 }
             }
             skateSound.mute = false;
@@ -191,9 +191,9 @@ public class SkateTest : MonoBehaviour
             {
                 float dragSpeed = DragMaf.dragSpeed * 0.01f;
                 dragSpeed = Mathf.Clamp(dragSpeed, 0, 15);
-                jumpForce2.y = dragSpeed;
+                swipeJumpForce.y = dragSpeed;
 
-                Jump(jumpForce2);
+                Jump(swipeJumpForce);
             }
 
             if (rigid.velocity.sqrMagnitude < 10)

@@ -8,7 +8,7 @@ public class XPNewGamesLoadLink : MonoBehaviour {
     private string _link;
 	
 	private string url = "http://ads.example/Ads/numberOfAdsAvailable.txt";
-	private string urlTwo = "http://ads.example/Ads/";
+	private string adsFolderUrl = "http://ads.example/Ads/";
 	public static int numberOfAdsAvailable = 0;
 	
     void Awake(){
@@ -41,7 +41,7 @@ public class XPNewGamesLoadLink : MonoBehaviour {
 		{	
 			www = null;
 			int filenameToLoad = Random.Range(1,numberOfAdsAvailable+1);
-			urlToLoad = urlTwo+filenameToLoad;
+			urlToLoad = adsFolderUrl+filenameToLoad;
 			if(Application.platform == RuntimePlatform.IPhonePlayer)
 				www = new WWW (urlToLoad+".txt");
 			else
